@@ -87,6 +87,12 @@ namespace nfse_arrecadanet_soap {
     }
     
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://megasoftarrecadanet.com.br/xsd/nfse_v01.xsd")]
+    public class tcNfse {
+        
+        public tcInfNfse InfNfse;
+    }
+    
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://megasoftarrecadanet.com.br/xsd/nfse_v01.xsd")]
     public class tcInfNfse {
         
         [System.Xml.Serialization.XmlElementAttribute(DataType="nonNegativeInteger")]
@@ -176,6 +182,14 @@ namespace nfse_arrecadanet_soap {
         public ItemChoiceType ItemElementName;
     }
     
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://megasoftarrecadanet.com.br/xsd/nfse_v01.xsd", IncludeInSchema=false)]
+    public enum ItemChoiceType {
+        
+        Cpf,
+        
+        Cnpj,
+    }
+    
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://megasoftarrecadanet.com.br/xsd/nfse_v01.xsd")]
     public class tcEndereco {
         
@@ -217,6 +231,12 @@ namespace nfse_arrecadanet_soap {
         public int CodigoMunicipio;
 
         public string Uf;
+    }
+    
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://megasoftarrecadanet.com.br/xsd/nfse_v01.xsd")]
+    public class tcDeclaracaoPrestacaoServico {
+        
+        public tcInfDeclaracaoPrestacaoServico InfDeclaracaoPrestacaoServico;
     }
     
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://megasoftarrecadanet.com.br/xsd/nfse_v01.xsd")]
