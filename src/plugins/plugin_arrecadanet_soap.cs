@@ -86,6 +86,7 @@ namespace plugins
             // connection in the process.
             System.Net.ServicePointManager.Expect100Continue = false;
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls  | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
             // The client certificate is attached only for https URLs, and is added even if null.
             if (url.StartsWith("https"))
             {
@@ -189,6 +190,7 @@ namespace plugins
             arrecadanetSoapClient.Url = url;
             System.Net.ServicePointManager.Expect100Continue = false;
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls  | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
             if (url.StartsWith("https"))
             {
                 arrecadanetSoapClient.ClientCertificates.Add(certificado);
