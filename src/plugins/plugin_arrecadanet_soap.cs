@@ -631,8 +631,7 @@ namespace plugins
                 origInfDeclaracaoPrestacaoServico.Prestador = new nfsetipos.tcIdentificacaoPrestador();
 
                 origInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj = new nfsetipos.tcCpfCnpj();
-                // The provider is always marked as a CNPJ whatever the reply says.
-                origInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.ItemElementName = nfsetipos.ItemChoiceType.Cnpj;
+                origInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.ItemElementName = (nfseOrig.PrestadorServico.IdentificacaoPrestador.CpfCnpj.ItemElementName == nfse_arrecadanet_soap.ItemChoiceType.Cnpj ? nfsetipos.ItemChoiceType.Cnpj : nfsetipos.ItemChoiceType.Cpf);
                 origInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.Item = nfseOrig.PrestadorServico.IdentificacaoPrestador.CpfCnpj.Item;
                 origInfDeclaracaoPrestacaoServico.Prestador.InscricaoMunicipal = nfseOrig.PrestadorServico.IdentificacaoPrestador.InscricaoMunicipal;
             }
