@@ -87,8 +87,8 @@ namespace plugins
             System.Net.ServicePointManager.Expect100Continue = false;
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls  | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             System.Net.ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
-            // The client certificate is attached only for https URLs, and is added even if null.
-            if (url.StartsWith("https"))
+            // The client certificate is attached only for https URLs, and only when there is one.
+            if (url.StartsWith("https") && certificado != null)
             {
                 arrecadanetSoapClient.ClientCertificates.Add(certificado);
             }
@@ -191,7 +191,7 @@ namespace plugins
             System.Net.ServicePointManager.Expect100Continue = false;
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls  | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             System.Net.ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
-            if (url.StartsWith("https"))
+            if (url.StartsWith("https") && certificado != null)
             {
                 arrecadanetSoapClient.ClientCertificates.Add(certificado);
             }
