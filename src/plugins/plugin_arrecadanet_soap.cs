@@ -107,11 +107,8 @@ namespace plugins
 
             stream.Seek(0, SeekOrigin.Begin);
             XmlSerializer serializer2 = new XmlSerializer(typeof(nfse_arrecadanet_soap.GerarNfseResposta));
-            // The reply is deserialized before it is logged, so a reply that fails to deserialize
-            // is never logged here.
-            nfse_arrecadanet_soap.GerarNfseResposta emitResposta = (nfse_arrecadanet_soap.GerarNfseResposta)serializer2.Deserialize(stream);
-            
             Log.WriteLine("RESPOSTA\r\n" + retorno);
+            nfse_arrecadanet_soap.GerarNfseResposta emitResposta = (nfse_arrecadanet_soap.GerarNfseResposta)serializer2.Deserialize(stream);
 
             nfsetipos.EnviarLoteRpsResposta enviarLoteRpsResposta = ConverteEnviarLoteRpsResposta(emitResposta, retorno, envio);
 
@@ -210,9 +207,8 @@ namespace plugins
 
             stream.Seek(0, SeekOrigin.Begin);
             XmlSerializer serializer2 = new XmlSerializer(typeof(nfse_arrecadanet_soap.ConsultarNfseRpsResposta));
-            nfse_arrecadanet_soap.ConsultarNfseRpsResposta emitResposta = (nfse_arrecadanet_soap.ConsultarNfseRpsResposta)serializer2.Deserialize(stream);
-
             Log.WriteLine("RESPOSTA\r\n" + retorno);
+            nfse_arrecadanet_soap.ConsultarNfseRpsResposta emitResposta = (nfse_arrecadanet_soap.ConsultarNfseRpsResposta)serializer2.Deserialize(stream);
 
             nfsetipos.ConsultarNfseRpsResposta consultarNfseRpsResposta = ConverteConsultarNfseRpsResposta(emitResposta, retorno);
 
