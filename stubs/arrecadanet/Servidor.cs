@@ -119,7 +119,7 @@ namespace arrecadanet
             if (servico == null || servico.Valores == null || servico.Valores.ValorServicos <= 0)
                 erros.Add(Erro("E05", "Valor dos serviços não informado.", "Informe um valor dos serviços maior que zero."));
             if (erros.Count == 0 && emitidas.ContainsKey(prestador + "/" + rps))
-                erros.Add(Erro("E06", "RPS " + rps + " já convertido na NFS-e " + emitidas[prestador + "/" + rps].Nfse.InfNfse.Numero + ".", "Envie um RPS de número ainda não usado."));
+                erros.Add(Erro("E06", "RPS " + rps + " já convertido na NFS-e " + emitidas[prestador + "/" + rps].Nfse.InfNfse.Numero + ".", ""));
             if (erros.Count > 0)
                 return Texto("GerarNfseResposta", new ListaMensagemRetorno { MensagemRetorno = erros.ToArray() });
 
