@@ -14,9 +14,12 @@ namespace Funcoes
 
     public static class Log
     {
+        private static readonly object trava = new object();
+
         public static void WriteLine(string texto)
         {
-            File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "nfse.log"), DateTime.Now.ToString("s") + " " + texto + Environment.NewLine);
+            lock (trava)
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "nfse.log"), DateTime.Now.ToString("s") + " " + texto + Environment.NewLine);
         }
     }
 
