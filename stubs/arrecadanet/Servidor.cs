@@ -118,8 +118,10 @@ namespace arrecadanet
                 erros.Add(Erro("E04", "Discriminação do serviço não informada.", "Descreva o serviço prestado."));
             if (servico == null || servico.Valores == null || servico.Valores.ValorServicos <= 0)
                 erros.Add(Erro("E05", "Valor dos serviços não informado.", "Informe um valor dos serviços maior que zero."));
-            if (erros.Count == 0 && emitidas.ContainsKey(prestador + "/" + rps))
-                erros.Add(Erro("E06", "RPS " + rps + " já convertido na NFS-e " + emitidas[prestador + "/" + rps].Nfse.InfNfse.Numero + ".", ""));
+            string chave = prestador + "/" + rps;
+            tcCompNfse emitida;
+            if (erros.Count == 0 && emitidas.TryGetValue(chave, out emitida))
+                erros.Add(Erro("E06", "RPS " + rps + " já convertido na NFS-e " + emitida.Nfse.InfNfse.Numero + ".", ""));
             if (erros.Count > 0)
                 return Texto("GerarNfseResposta", new ListaMensagemRetorno { MensagemRetorno = erros.ToArray() });
 
@@ -143,7 +145,7 @@ namespace arrecadanet
             tcCompNfse comp = new tcCompNfse();
             comp.Nfse = new tcNfse();
             comp.Nfse.InfNfse = nfse;
-            emitidas.Add(prestador + "/" + rps, comp);
+            emitidas.Add(chave, comp);
             return Texto(new GerarNfseResposta { Item = new GerarNfseRespostaListaNfse { CompNfse = comp } });
         }
 
