@@ -43,6 +43,7 @@ public class ServiceTests
     {
         string resposta = null;
         Assert.Throws<WebException>(() => plugin.BeltaroEnviarLoteRps(new BeltaroEnviarLoteRpsEnvio { EnviarLoteRpsEnvio = Le<EnviarLoteRpsEnvio>("EnviarLoteRps.xml") }, "https://127.0.0.1:" + PortaLivre() + "/", null, ref resposta));
+        Assert.Throws<WebException>(() => plugin.BeltaroConsultarNfseRps(new BeltaroConsultarNfseRpsEnvio { ConsultarNfseRpsEnvio = Le<ConsultarNfseRpsEnvio>("ConsultarNfseRps.xml") }, "https://127.0.0.1:" + PortaLivre() + "/", null, ref resposta));
     }
 
     [Fact]
