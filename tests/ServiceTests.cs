@@ -69,6 +69,9 @@ public class ServiceTests
         Assert.Equal("993.50", Valor(nfse, "//a:ValoresNfse/a:ValorLiquidoNfse"));
         Assert.Equal("12345678909", Valor(nfse, "//a:Prestador/a:CpfCnpj/a:Cpf"));
 
+        Emite("12345678909", "503", null, "Suporte técnico", true);
+        Assert.Equal("Maria da Silva", Valor(Xml(Consulta("12345678909", "503")), "//a:Tomador/a:RazaoSocial"));
+
         Assert.Equal("E07", Valor(Xml(Consulta("12345678909", "502")), "/a:ConsultarNfseRpsResposta/a:ListaMensagemRetorno/a:MensagemRetorno/a:Codigo"));
 
         string enviado = servidor.UltimosDados;
@@ -104,7 +107,7 @@ public class ServiceTests
         Assert.DoesNotContain("ItemListaServico", servidor.UltimosDados);
     }
 
-    private string Emite(string cpfCnpj, string rps, X509Certificate2 certificado = null, string discriminacao = "Suporte técnico")
+    private string Emite(string cpfCnpj, string rps, X509Certificate2 certificado = null, string discriminacao = "Suporte técnico", bool tomadorSemCpfCnpjNemCep = false)
     {
         BeltaroEnviarLoteRpsEnvio envio = new BeltaroEnviarLoteRpsEnvio { EnviarLoteRpsEnvio = Le<EnviarLoteRpsEnvio>("EnviarLoteRps.xml") };
         tcLoteRps lote = envio.EnviarLoteRpsEnvio.LoteRps;
@@ -112,6 +115,11 @@ public class ServiceTests
         lote.CpfCnpj = declaracao.Prestador.CpfCnpj = CpfCnpj(cpfCnpj);
         declaracao.Rps.IdentificacaoRps.Numero = rps;
         declaracao.Servico.Discriminacao = discriminacao;
+        if (tomadorSemCpfCnpjNemCep)
+        {
+            declaracao.Tomador.IdentificacaoTomador = null;
+            declaracao.Tomador.Endereco.Cep = null;
+        }
         string resposta = null;
         plugin.BeltaroEnviarLoteRps(envio, url, certificado, ref resposta);
         return resposta;
