@@ -427,14 +427,14 @@ namespace plugins
             // Only a single CompNfse is converted; a list reply leaves dest.Item null.
             if (orig.Item.GetType() == typeof(nfse_arrecadanet_soap.tcCompNfse))
             {
-                nfsetipos.tcCompNfse origTcCompNfse = new nfsetipos.tcCompNfse();
-                origTcCompNfse.Nfse = new nfsetipos.tcNfse();
-                origTcCompNfse.Nfse.InfNfse = new nfsetipos.tcInfNfse();
+                nfsetipos.tcCompNfse destTcCompNfse = new nfsetipos.tcCompNfse();
+                destTcCompNfse.Nfse = new nfsetipos.tcNfse();
+                destTcCompNfse.Nfse.InfNfse = new nfsetipos.tcInfNfse();
 
                 nfse_arrecadanet_soap.tcInfNfse origInfNfse = ((nfse_arrecadanet_soap.tcCompNfse)orig.Item).Nfse.InfNfse;
-                nfsetipos.tcInfNfse destInfNfse = origTcCompNfse.Nfse.InfNfse;
+                nfsetipos.tcInfNfse destInfNfse = destTcCompNfse.Nfse.InfNfse;
                 ConverteNfse(origInfNfse, destInfNfse);
-                dest.Item = origTcCompNfse;
+                dest.Item = destTcCompNfse;
             }
 
             return dest;
@@ -446,17 +446,17 @@ namespace plugins
             XmlDocument xml = new XmlDocument();
             xml = new XmlDocument();
             xml.LoadXml(xmlOrig);
-            XmlNodeList msgreTortno = xml.GetElementsByTagName("MensagemRetorno", "*");
+            XmlNodeList msgRetorno = xml.GetElementsByTagName("MensagemRetorno", "*");
 
             // The array is sized to the number of MensagemRetorno elements, and an entry is
             // created only when a Codigo child is seen; Mensagem or Correcao before Codigo would
             // hit a null entry.
-            dest.MensagemRetorno = new nfsetipos.tcMensagemRetorno[msgreTortno.Count];
+            dest.MensagemRetorno = new nfsetipos.tcMensagemRetorno[msgRetorno.Count];
             if (xmlOrig != null)
             {
-                for (int i = 0; i < msgreTortno.Count; i++)
+                for (int i = 0; i < msgRetorno.Count; i++)
                 {
-                    XmlNode x = msgreTortno[i];
+                    XmlNode x = msgRetorno[i];
                     String codigo = "";
 
                     foreach (XmlNode xc in x.ChildNodes)
@@ -565,28 +565,28 @@ namespace plugins
             nfseDest.DeclaracaoPrestacaoServico = new nfsetipos.tcDeclaracaoPrestacaoServico();
             nfseDest.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico = new nfsetipos.tcInfDeclaracaoPrestacaoServico();
 
-            nfsetipos.tcInfDeclaracaoPrestacaoServico origInfDeclaracaoPrestacaoServico = nfseDest.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico;
-            origInfDeclaracaoPrestacaoServico.Rps = new nfsetipos.tcInfRps();
-            origInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps = new nfsetipos.tcIdentificacaoRps();
+            nfsetipos.tcInfDeclaracaoPrestacaoServico destInfDeclaracaoPrestacaoServico = nfseDest.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico;
+            destInfDeclaracaoPrestacaoServico.Rps = new nfsetipos.tcInfRps();
+            destInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps = new nfsetipos.tcIdentificacaoRps();
             // The provider reply has no RPS data, so the NFS-e number stands in as the RPS number
             // with fixed series "X", type 1 and status 1.
-            origInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Numero = nfseOrig.Numero;
-            origInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Serie = "X";
-            origInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Tipo = 1;
-            origInfDeclaracaoPrestacaoServico.Rps.DataEmissao = nfseOrig.DataEmissao;
-            origInfDeclaracaoPrestacaoServico.Rps.Status = (sbyte)1;
-            origInfDeclaracaoPrestacaoServico.Rps.RpsSubstituido = null;
-            origInfDeclaracaoPrestacaoServico.Competencia = nfseOrig.DataEmissao;
+            destInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Numero = nfseOrig.Numero;
+            destInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Serie = "X";
+            destInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Tipo = 1;
+            destInfDeclaracaoPrestacaoServico.Rps.DataEmissao = nfseOrig.DataEmissao;
+            destInfDeclaracaoPrestacaoServico.Rps.Status = (sbyte)1;
+            destInfDeclaracaoPrestacaoServico.Rps.RpsSubstituido = null;
+            destInfDeclaracaoPrestacaoServico.Competencia = nfseOrig.DataEmissao;
 
-            origInfDeclaracaoPrestacaoServico.Servico = new nfsetipos.tcDadosServico();
+            destInfDeclaracaoPrestacaoServico.Servico = new nfsetipos.tcDadosServico();
             // This dereference assumes DeclaracaoPrestacaoServico and its service are present,
             // though the value block above checks them for null.
             nfse_arrecadanet_soap.tcDadosServico origServico = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico;
-            nfsetipos.tcDadosServico destServico = origInfDeclaracaoPrestacaoServico.Servico;
+            nfsetipos.tcDadosServico destServico = destInfDeclaracaoPrestacaoServico.Servico;
 
             if (origServico.Valores != null)
             {
-                origInfDeclaracaoPrestacaoServico.Servico.Valores = new nfsetipos.tcValoresDeclaracaoServico();
+                destInfDeclaracaoPrestacaoServico.Servico.Valores = new nfsetipos.tcValoresDeclaracaoServico();
 
                 nfse_arrecadanet_soap.tcValoresDeclaracaoServico origValoresDeclaracaoServico = origServico.Valores;
                 // destServico.Valores was just assigned to the same new object, so these writes
@@ -624,52 +624,52 @@ namespace plugins
 
             if (nfseOrig.PrestadorServico != null)
             {
-                origInfDeclaracaoPrestacaoServico.Prestador = new nfsetipos.tcIdentificacaoPrestador();
+                destInfDeclaracaoPrestacaoServico.Prestador = new nfsetipos.tcIdentificacaoPrestador();
 
-                origInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj = new nfsetipos.tcCpfCnpj();
-                origInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.ItemElementName = (nfseOrig.PrestadorServico.IdentificacaoPrestador.CpfCnpj.ItemElementName == nfse_arrecadanet_soap.ItemChoiceType.Cnpj ? nfsetipos.ItemChoiceType.Cnpj : nfsetipos.ItemChoiceType.Cpf);
-                origInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.Item = nfseOrig.PrestadorServico.IdentificacaoPrestador.CpfCnpj.Item;
-                origInfDeclaracaoPrestacaoServico.Prestador.InscricaoMunicipal = nfseOrig.PrestadorServico.IdentificacaoPrestador.InscricaoMunicipal;
+                destInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj = new nfsetipos.tcCpfCnpj();
+                destInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.ItemElementName = (nfseOrig.PrestadorServico.IdentificacaoPrestador.CpfCnpj.ItemElementName == nfse_arrecadanet_soap.ItemChoiceType.Cnpj ? nfsetipos.ItemChoiceType.Cnpj : nfsetipos.ItemChoiceType.Cpf);
+                destInfDeclaracaoPrestacaoServico.Prestador.CpfCnpj.Item = nfseOrig.PrestadorServico.IdentificacaoPrestador.CpfCnpj.Item;
+                destInfDeclaracaoPrestacaoServico.Prestador.InscricaoMunicipal = nfseOrig.PrestadorServico.IdentificacaoPrestador.InscricaoMunicipal;
             }
 
             if (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador != null)
             {
-                origInfDeclaracaoPrestacaoServico.Tomador = new nfsetipos.tcDadosTomador();
+                destInfDeclaracaoPrestacaoServico.Tomador = new nfsetipos.tcDadosTomador();
 
                 if (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador != null)
                 {
-                    origInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador = new nfsetipos.tcIdentificacaoTomador();
+                    destInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador = new nfsetipos.tcIdentificacaoTomador();
                     if (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj != null)
                     {
-                        origInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj = new nfsetipos.tcCpfCnpj();
-                        origInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj.ItemElementName = (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj.ItemElementName == nfse_arrecadanet_soap.ItemChoiceType.Cnpj ? nfsetipos.ItemChoiceType.Cnpj : nfsetipos.ItemChoiceType.Cpf);
-                        origInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj.Item = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj.Item;
+                        destInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj = new nfsetipos.tcCpfCnpj();
+                        destInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj.ItemElementName = (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj.ItemElementName == nfse_arrecadanet_soap.ItemChoiceType.Cnpj ? nfsetipos.ItemChoiceType.Cnpj : nfsetipos.ItemChoiceType.Cpf);
+                        destInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj.Item = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.CpfCnpj.Item;
                     }
-                    origInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.InscricaoMunicipal = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.InscricaoMunicipal;
+                    destInfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.InscricaoMunicipal = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.IdentificacaoTomador.InscricaoMunicipal;
                 }
-                origInfDeclaracaoPrestacaoServico.Tomador.RazaoSocial = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.RazaoSocial;
+                destInfDeclaracaoPrestacaoServico.Tomador.RazaoSocial = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.RazaoSocial;
 
                 if (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco != null)
                 {
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco = new nfsetipos.tcEndereco();
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco = new nfsetipos.tcEndereco();
 
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco.Endereco = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Endereco;
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco.Numero = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Numero;
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco.Complemento = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Complemento;
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco.Bairro = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Bairro;
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoMunicipioSpecified = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoMunicipioSpecified;
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoMunicipio = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoMunicipio;
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoPaisSpecified = false;
-                    origInfDeclaracaoPrestacaoServico.Tomador.Endereco.Cep = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Cep;
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco.Endereco = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Endereco;
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco.Numero = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Numero;
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco.Complemento = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Complemento;
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco.Bairro = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Bairro;
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoMunicipioSpecified = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoMunicipioSpecified;
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoMunicipio = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoMunicipio;
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco.CodigoPaisSpecified = false;
+                    destInfDeclaracaoPrestacaoServico.Tomador.Endereco.Cep = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Tomador.Endereco.Cep;
                 }
             }
 
-            origInfDeclaracaoPrestacaoServico.ConstrucaoCivil = null;
-            origInfDeclaracaoPrestacaoServico.RegimeEspecialTributacaoSpecified = false;
+            destInfDeclaracaoPrestacaoServico.ConstrucaoCivil = null;
+            destInfDeclaracaoPrestacaoServico.RegimeEspecialTributacaoSpecified = false;
 
             // Simples Nacional and fiscal incentive are always reported as 2.
-            origInfDeclaracaoPrestacaoServico.OptanteSimplesNacional = (sbyte)2;
-            origInfDeclaracaoPrestacaoServico.IncentivoFiscal = (sbyte)2;
+            destInfDeclaracaoPrestacaoServico.OptanteSimplesNacional = (sbyte)2;
+            destInfDeclaracaoPrestacaoServico.IncentivoFiscal = (sbyte)2;
         
         }
 
