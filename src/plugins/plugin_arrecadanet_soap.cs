@@ -370,10 +370,10 @@ namespace plugins
                 dest.ItemsElementName = new ItemsChoiceType3[1];
                 dest.ItemsElementName[0] = nfsetipos.ItemsChoiceType3.ListaMensagemRetorno;
 
-                ((object[])dest.Items)[0] = new nfsetipos.ListaMensagemRetorno();
+                dest.Items[0] = new nfsetipos.ListaMensagemRetorno();
                 // Messages are read again from the raw reply XML by local name rather than from
                 // the deserialized array, so any namespace prefix is accepted.
-                ConverteListaMensagemRetorno(xmlOrig, (nfsetipos.ListaMensagemRetorno)((object[])dest.Items)[0]);
+                ConverteListaMensagemRetorno(xmlOrig, (nfsetipos.ListaMensagemRetorno)dest.Items[0]);
             }
             else if (orig.Item.GetType() == typeof(nfse_arrecadanet_soap.tcCompNfse) || orig.Item.GetType() == typeof(nfse_arrecadanet_soap.GerarNfseRespostaListaNfse))
             {
@@ -387,15 +387,15 @@ namespace plugins
                 dest.ItemsElementName = new ItemsChoiceType3[3];
                 dest.ItemsElementName[0] = nfsetipos.ItemsChoiceType3.NumeroLote;
 
-                ((object[])dest.Items)[0] = envio.EnviarLoteRpsEnvio.LoteRps.NumeroLote;
+                dest.Items[0] = envio.EnviarLoteRpsEnvio.LoteRps.NumeroLote;
 
                 dest.ItemsElementName[1] = nfsetipos.ItemsChoiceType3.DataRecebimento;
 
-                ((object[])dest.Items)[1] = System.Convert.ToDateTime(DataEmissaoList[0].InnerText);
+                dest.Items[1] = System.Convert.ToDateTime(DataEmissaoList[0].InnerText);
 
                 dest.ItemsElementName[2] = nfsetipos.ItemsChoiceType3.Protocolo;
 
-                ((object[])dest.Items)[2] = IdentificacaoRpsList[0].ChildNodes[0].InnerText;
+                dest.Items[2] = IdentificacaoRpsList[0].ChildNodes[0].InnerText;
             }
 
             return dest;
@@ -533,11 +533,11 @@ namespace plugins
                 // set); a missing one counts as zero. Example: ValorServicos 1000.00 and ValorPis
                 // 6.50 alone give 993.50.
                 nfseDest.ValoresNfse.ValorLiquidoNfse = (((nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorServicos) -
-                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorPisSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorPis : (((decimal)0.00)))) - 
-                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorCofinsSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorCofins : (((decimal)0.00))) -
-                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorInssSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorInss : (((decimal)0.00))) -
-                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorIrSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorIr : (((decimal)0.00))) - 
-                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorCsllSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorCsll : (((decimal)0.00))));
+                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorPisSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorPis : 0m)) - 
+                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorCofinsSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorCofins : 0m) -
+                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorInssSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorInss : 0m) -
+                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorIrSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorIr : 0m) - 
+                (nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorCsllSpecified ? nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico.Servico.Valores.ValorCsll : 0m));
             }
             nfseDest.ValorCreditoSpecified = false;
 
@@ -574,7 +574,7 @@ namespace plugins
             destInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Serie = "X";
             destInfDeclaracaoPrestacaoServico.Rps.IdentificacaoRps.Tipo = 1;
             destInfDeclaracaoPrestacaoServico.Rps.DataEmissao = nfseOrig.DataEmissao;
-            destInfDeclaracaoPrestacaoServico.Rps.Status = (sbyte)1;
+            destInfDeclaracaoPrestacaoServico.Rps.Status = 1;
             destInfDeclaracaoPrestacaoServico.Rps.RpsSubstituido = null;
             destInfDeclaracaoPrestacaoServico.Competencia = nfseOrig.DataEmissao;
 
@@ -620,7 +620,7 @@ namespace plugins
             // Fixed values fill fields the provider reply does not supply: item "X", country code
             // 1058 and ExigibilidadeISS 2.
             destServico.ItemListaServico = "X";
-            destServico.ExigibilidadeISS = (sbyte)2;
+            destServico.ExigibilidadeISS = 2;
 
             if (nfseOrig.PrestadorServico != null)
             {
@@ -668,8 +668,8 @@ namespace plugins
             destInfDeclaracaoPrestacaoServico.RegimeEspecialTributacaoSpecified = false;
 
             // Simples Nacional and fiscal incentive are always reported as 2.
-            destInfDeclaracaoPrestacaoServico.OptanteSimplesNacional = (sbyte)2;
-            destInfDeclaracaoPrestacaoServico.IncentivoFiscal = (sbyte)2;
+            destInfDeclaracaoPrestacaoServico.OptanteSimplesNacional = 2;
+            destInfDeclaracaoPrestacaoServico.IncentivoFiscal = 2;
         
         }
 
