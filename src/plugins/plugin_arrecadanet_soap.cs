@@ -378,7 +378,6 @@ namespace plugins
             else if (orig.Item.GetType() == typeof(nfse_arrecadanet_soap.tcCompNfse) || orig.Item.GetType() == typeof(nfse_arrecadanet_soap.GerarNfseRespostaListaNfse))
             {
                 XmlDocument xmlc = new XmlDocument();
-                xmlc = new XmlDocument();
                 xmlc.LoadXml(xmlOrig);
                 XmlNodeList IdentificacaoRpsList = xmlc.GetElementsByTagName("IdentificacaoRps", "*");
                 XmlNodeList DataEmissaoList = xmlc.GetElementsByTagName("DataEmissao", "*");
@@ -444,7 +443,6 @@ namespace plugins
         private void ConverteListaMensagemRetorno(string xmlOrig, nfsetipos.ListaMensagemRetorno dest)
         {
             XmlDocument xml = new XmlDocument();
-            xml = new XmlDocument();
             xml.LoadXml(xmlOrig);
             XmlNodeList msgRetorno = xml.GetElementsByTagName("MensagemRetorno", "*");
 
@@ -457,7 +455,6 @@ namespace plugins
                 for (int i = 0; i < msgRetorno.Count; i++)
                 {
                     XmlNode x = msgRetorno[i];
-                    String codigo = "";
 
                     foreach (XmlNode xc in x.ChildNodes)
                     {
@@ -465,7 +462,6 @@ namespace plugins
                         {
                             dest.MensagemRetorno[i] = new nfsetipos.tcMensagemRetorno();
                             dest.MensagemRetorno[i].Codigo = xc.InnerText;
-                            codigo = xc.InnerText;
                         }
                         else if (xc.LocalName.Equals("Mensagem"))
                         {
