@@ -22,7 +22,7 @@ namespace plugins
 
         private const string NAMESPACE = "http://megasoftarrecadanet.com.br/xsd/nfse_v01.xsd";
         private const string CABECALHO = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><cabecalho versao=\"1.00\" xmlns=\"" + NAMESPACE + "\"><versaoDados>1.00</versaoDados></cabecalho>";
-        private const string CABECALHONOVO = "<cabecalho xmlns=\"http://megasoftarrecadanet.com.br/xsd/nfse_v01.xsd\" versao=\"1.00\"><versaoDados>1.00</versaoDados></cabecalho>";
+        private const string CABECALHONOVO = "<cabecalho xmlns=\"" + NAMESPACE + "\" versao=\"1.00\"><versaoDados>1.00</versaoDados></cabecalho>";
 
 
         public void Versao(ref string versao)
