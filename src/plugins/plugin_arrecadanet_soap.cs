@@ -208,9 +208,9 @@ namespace plugins
             stream.Seek(0, SeekOrigin.Begin);
             XmlSerializer serializer2 = new XmlSerializer(typeof(nfse_arrecadanet_soap.ConsultarNfseRpsResposta));
             Log.WriteLine("RESPOSTA\r\n" + retorno);
-            nfse_arrecadanet_soap.ConsultarNfseRpsResposta emitResposta = (nfse_arrecadanet_soap.ConsultarNfseRpsResposta)serializer2.Deserialize(stream);
+            nfse_arrecadanet_soap.ConsultarNfseRpsResposta consultaResposta = (nfse_arrecadanet_soap.ConsultarNfseRpsResposta)serializer2.Deserialize(stream);
 
-            nfsetipos.ConsultarNfseRpsResposta consultarNfseRpsResposta = ConverteConsultarNfseRpsResposta(emitResposta, retorno);
+            nfsetipos.ConsultarNfseRpsResposta consultarNfseRpsResposta = ConverteConsultarNfseRpsResposta(consultaResposta, retorno);
 
             stream = new MemoryStream(512000);
             serializer = new XmlSerializer(typeof(nfsetipos.ConsultarNfseRpsResposta));
